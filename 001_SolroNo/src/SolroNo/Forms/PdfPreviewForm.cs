@@ -1,0 +1,777 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using iTextSharp.text.pdf;
+using PdfiumViewer;
+using SolroNo.Controls;
+using SolroNo.Database;
+using SolroNo.Properties;
+using SolroNo.Utils;
+using wgssSTU;
+using File = System.IO.File;
+
+namespace SolroNo.Forms
+{
+    public class PdfPreviewForm : Form
+    {
+        private const int SignatureFieldWidth = 100;
+        private const int SignatureFieldHeight = 30;
+        /// <summary>
+        /// Keyed by zero-based page index; a page with no fields may have no key at all.
+        /// </summary>
+        private readonly Dictionary<int, List<SignatureField>> _signatureFields = new Dictionary<int, List<SignatureField>>();
+        private readonly PdfiumViewer.PdfDocument _document;
+        private readonly PdfReader _reader;
+        private readonly string _tempFilePath;
+        private string _backupPath;
+        private int _currentPage;
+        private Point _dragStartLocation;
+        private float _imgToPdfHFactor;
+        private float _imgToPdfWFactor;
+        private bool _isDragging;
+        private Button btnSign;
+        private PictureBox pbPreview;
+        private Button btnPrevious;
+        private Button btnNext;
+        private Label lblPageIndex;
+        private Panel pnlHeaders;
+        private Button btnAddSignature;
+        private MenuStrip menuMain;
+        private ToolStripMenuItem fileToolStripMenuItem;
+        private ToolStripMenuItem SettingsToolStripMenuItem;
+        private Button btnRemoveSignature;
+        private IContainer components = null;
+
+        public PdfPreviewForm(string pdfPath)
+        {
+            PdfPath = pdfPath;
+            InitializeComponent();
+            InitView();
+
+            //? create ixnetec sign pdf save directory if not exist
+            if (!Directory.Exists($"{Path.GetTempPath()}\\IxnetecSignPdfFiles"))
+                Directory.CreateDirectory($"{Path.GetTempPath()}\\IxnetecSignPdfFiles");
+
+            // Viewer and reader both work on a temp copy so the source PDF stays unlocked for the
+            // signed write later.
+            _tempFilePath = FileUtils.CreateTempFileToWorkWith(pdfPath);
+            _document = PdfiumViewer.PdfDocument.Load(_tempFilePath);
+            _reader = new PdfReader(_tempFilePath);
+            _backupPath = SqlHelper.GetBackupPath();
+        }
+
+        private string PdfPath { get; }
+        private Size ImageSize { get; set; }
+        /// <summary>
+        /// Page index is zero-based, so the last page is PageCount - 1.
+        /// </summary>
+        private bool IsLastPage => _currentPage == _document.PageCount - 1;
+        private bool IsFirstPage => _currentPage == 0;
+
+        private void InitView()
+        {
+            pnlHeaders.HorizontalScroll.Enabled = false;
+            pnlHeaders.HorizontalScroll.Visible = false;
+            pnlHeaders.HorizontalScroll.Maximum = 0;
+            pnlHeaders.AutoScroll = true;
+        }
+
+        private void LoadPagePreview()
+        {
+            var img = _document.Render(_currentPage, _document.PageSizes[_currentPage].Width,
+                                       _document.PageSizes[_currentPage].Height,
+                                       false);
+
+            //! set preview photo
+            pbPreview.Image = img;
+            lblPageIndex.Text = $"{_currentPage + 1} of {_document.PageCount}";
+
+            //! calculate size of picture in its picturebox
+            var ratioX = (double)img.Width / pbPreview.ClientSize.Width;
+            var ratioY = (double)img.Height / pbPreview.ClientSize.Height;
+            var ratio = Math.Max(ratioX, ratioY);
+
+            ImageSize = new Size((int)(img.Width / ratio), (int)(img.Height / ratio));
+
+            // Points per preview pixel; with the example above 612/503 = 1.217. These are
+            // recalculated on every page change and only the current page's values are used at
+            // signing.
+            _imgToPdfWFactor = _document.PageSizes[_currentPage].Width / ImageSize.Width;
+            _imgToPdfHFactor = _document.PageSizes[_currentPage].Height / ImageSize.Height;
+
+            btnNext.Enabled = !IsLastPage;
+            btnPrevious.Enabled = !IsFirstPage;
+        }
+
+        private void SetSignatureFieldsForCurrentPage()
+        {
+            // Pages never given a field have no dictionary entry, so look up before indexing.
+            if (!_signatureFields.Keys.Contains(_currentPage))
+                return;
+
+            var signatureFields = _signatureFields[_currentPage];
+            foreach (var signatureField in signatureFields)
+            {
+                pbPreview.Controls.Add(signatureField);
+                signatureField.BringToFront();
+            }
+        }
+
+        private void RemoveCurrentSignatureFields()
+        {
+            // Copied to a list first because removing controls while enumerating the collection
+            // would break the enumeration.
+            var fields = pbPreview.Controls.OfType<SignatureField>().ToList();
+            foreach (var field in fields)
+                pbPreview.Controls.Remove(field);
+        }
+
+        private void PdfPreviewForm_Load(object sender, EventArgs e)
+        {
+            //? load current page
+            LoadPagePreview();
+
+            //? draw old signatures from db
+            var fileName = Path.GetFileName(PdfPath);
+            var signatureLocationsForFile = SqlHelper.GetSignatureLocationsByDocumentTypeId(fileName);
+
+            foreach (var listItem in signatureLocationsForFile)
+                foreach (var point in listItem.Value)
+                {
+                    var pageNumber = listItem.Key;
+                    AddSignatureField(point, pageNumber);
+                }
+
+            // Fields loaded from the database are added to the picture box regardless of page, so
+            // clear them and show only the current page's.
+            RemoveCurrentSignatureFields();
+            //? load first page signatures
+            SetSignatureFieldsForCurrentPage();
+        }
+
+        private void btnAddSignature_Click(object sender, EventArgs e)
+        {
+            AddSignatureField();
+        }
+
+        private void pbPreview_DoubleClick(object sender, EventArgs e)
+        {
+            // Centers the default-sized field on the double-click point.
+            var mouseLocation = new Point(((MouseEventArgs)e).X - (SignatureFieldWidth / 2),
+                                          ((MouseEventArgs)e).Y - (SignatureFieldHeight / 2));
+            AddSignatureField(mouseLocation);
+        }
+
+        /// <summary>
+        /// pageId -1 means the current page; a default location means center it in the preview.
+        /// </summary>
+        private void AddSignatureField(Point location = default, int pageId = -1)
+        {
+            //! If I didn't specify the pageId set it to current page
+            if (pageId == -1)
+                pageId = _currentPage;
+
+            var signatureField = new SignatureField(pbPreview)
+            {
+                PageId = pageId,
+                Parent = pbPreview,
+                WidthDragLimit = ImageSize.Width,
+                HeightDragLimit = ImageSize.Height
+            };
+
+            var signatureFieldLocation = location != default
+                ? location
+                : new Point(
+                    (pbPreview.Width - ImageSize.Width) / 2,
+                    (pbPreview.Height - ImageSize.Height) / 2
+                );
+
+            //! calculation to make field in middlle only for old signature save
+            var left = (int)(signatureField.Parent.Width - signatureField.WidthDragLimit) / 2;
+            var top = (int)(signatureField.Parent.Height - signatureField.HeightDragLimit) / 2;
+
+            if (signatureFieldLocation.X < 0)
+                signatureFieldLocation.X = left;
+            // The extra -1 keeps the field strictly inside the right limit so it does not sit
+            // exactly on the boundary.
+            if (signatureFieldLocation.X > pbPreview.Width - left - signatureField.Width)
+                signatureFieldLocation.X = pbPreview.Width - left - signatureField.Width - 1;
+            if (signatureFieldLocation.Y < 0)
+                signatureFieldLocation.Y = top;
+            if (signatureFieldLocation.Y > pbPreview.Height - top - signatureField.Height)
+                signatureFieldLocation.Y = pbPreview.Height - top - signatureField.Height - 1;
+
+            signatureField.Location = signatureFieldLocation;
+            signatureField.XCoord = signatureField.Left;
+            signatureField.YCoord = signatureField.Top;
+
+            pbPreview.Controls.Add(signatureField);
+            signatureField.Cursor = Cursors.SizeAll;
+
+            //! initiate delegates
+            signatureField.MouseDownEvent = SignatureField_MouseDown;
+            signatureField.MouseMoveEvent = SignatureField_MouseMove;
+            signatureField.MouseUpEvent = SignatureField_MouseUp;
+            signatureField.ResizeEvent = SignatureField_Resize;
+            signatureField.RemoveEvent = SignatureField_Remove;
+            signatureField.SetOnAllPagesEvent = SignatureField_SetOnAllPages;
+
+            signatureField.BringToFront();
+
+            //! check if there is no signature fields on the pageId given we add an empty list for this page
+            if (!_signatureFields.Keys.Contains(pageId))
+                _signatureFields.Add(pageId, new List<SignatureField>());
+
+            //? add signature field to populate above
+            var fieldsInCurrentPage = _signatureFields[pageId];
+            fieldsInCurrentPage.Add(signatureField);
+
+            var signatureHeader = new SignatureHeader(signatureField)
+            {
+                Id = $"Page {pageId + 1} : {fieldsInCurrentPage.Count}",
+                Location = new Point(0, pnlHeaders.Controls.Count * 45 + 5),
+                MouseClickEvent = SignatureHeader_Click
+            };
+
+            pnlHeaders.Controls.Add(signatureHeader);
+        }
+
+        private void SignatureField_SetOnAllPages(SignatureField sender)
+        {
+            var locationLeft = sender.Left;
+            var locationTop = sender.Top;
+            var locationPosition = new Point(locationLeft, locationTop);
+
+            // Copies the field to every other page at the same preview position; the current page
+            // already holds the original.
+            for (var i = 0; i < _document.PageCount; i++)
+            {
+                if (i == _currentPage)
+                    continue;
+
+                AddSignatureField(locationPosition, i);
+            }
+        }
+
+        private void SignatureHeader_Click(SignatureHeader sender)
+        {
+            // Jumps to the page of the clicked header and redraws its fields.
+            _currentPage = sender.SignatureField.PageId;
+            LoadPagePreview();
+            RemoveCurrentSignatureFields();
+            SetSignatureFieldsForCurrentPage();
+        }
+
+        private void SignatureField_Remove(SignatureField sender)
+        {
+            // Assumes the removed field belongs to the current page, since only visible fields can
+            // raise this event.
+            var fieldsInCurrentPage = _signatureFields[_currentPage];
+            fieldsInCurrentPage.Remove(sender);
+            pbPreview.Controls.Remove(sender);
+
+            var header = pnlHeaders.Controls.Cast<SignatureHeader>().FirstOrDefault(h => h.SignatureField == sender);
+            Debug.Assert(header != null, nameof(header) + " != null");
+            pnlHeaders.Controls.Remove(header);
+
+            var headersList = pnlHeaders.Controls.Cast<SignatureHeader>().ToList();
+            // Re-stack remaining headers so no gap is left where the removed one was.
+            for (var i = 0; i < headersList.Count; i++) headersList[i].Location = new Point(0, i * 45 + 5);
+        }
+
+        private void btnSign_Click(object sender, EventArgs e)
+        {
+            var signResult = SignWithIxnetecDevice();
+            if (!signResult)
+                return;
+
+            // signedFileName is set inside SignWithIxnetecDevice, so it is only valid after a
+            // successful sign.
+            var newFileName = PdfPath.Replace(".pdf", signedFileName);
+            var process = new Process
+            {
+                EnableRaisingEvents = false,
+                StartInfo = { FileName = newFileName }
+            };
+            process.Start();
+
+            Close();
+        }
+
+        public string signedFileName { get; set; }
+
+        private bool SignWithIxnetecDevice()
+        {
+            //! ixnetec device is not register as reg asm so I have to use clsid and read as an activator
+            var devices = (UsbDevices)Activator.CreateInstance(
+                Type.GetTypeFromCLSID(Guid.Parse("2000D7A5-64F7-4826-B56E-85ACC618E4D6"))
+            );
+
+            if (devices.Count == 0)
+            {
+                MessageBox.Show(Resources.no_stu_devices_attached);
+                return false;
+            }
+
+            try
+            {
+                var device = devices[0];
+
+                var signatureForm = new SignatureForm(device);
+                signatureForm.ShowDialog();
+
+                var signatureFile = signatureForm.SignatureFile;
+                // A null file means the user closed the capture dialog without signing.
+                if (signatureFile == null)
+                    return false;
+
+                var signatureInfos = new List<SignatureInfo>();
+                var pdfSignatureLocationInfo = new List<SignatureLocationInfo>();
+
+                foreach (var item in _signatureFields)
+                {
+                    var pageIndex = item.Key;
+                    var signatureLocationInPage = item.Value;
+                    foreach (var location in signatureLocationInPage)
+                    {
+                        pdfSignatureLocationInfo.Add(new SignatureLocationInfo(
+                                                         location.Top,
+                                                         location.Left,
+                                                         pageIndex,
+                                                         location.Width,
+                                                         location.Height
+                        ));
+
+                        //! create signatures on new places
+                        //! decieded to replace sign in every place at page level cause i have multi page control
+                        var pdfX = location.XCoord * _imgToPdfWFactor;
+                        // PDF y grows upward from the page bottom while preview y grows downward,
+                        // so the top offset is flipped against page height. For example, on a
+                        // 792-point page with YCoord 100 and factor 1.2, height 30 gives 792 - 120
+                        // - 30 = 642.
+                        var pdfY = _document.PageSizes[pageIndex].Height - (location.YCoord * _imgToPdfHFactor) -
+                                   location.Height;
+
+                        //! create multiple temp files for every page
+                        var signTempFileName =
+                            $"{Path.GetTempPath()}\\IxnetecSignPdfFiles\\{System.Guid.NewGuid()}";
+                        // Each placement gets its own copy of the signature image, so each can be
+                        // opened and deleted separately.
+                        File.Copy(signatureFile, signTempFileName);
+
+                        //! update array as struct
+                        signatureInfos.Add(new SignatureInfo(pdfX, pdfY,
+                                                             location.Width, location.Height, signTempFileName,
+                                                             pageIndex + 1));
+                    }
+                }
+
+                // Timestamp to the second with 12-hour hours, so two signs in the same second, or
+                // at the same time AM and PM, produce the same name.
+                signedFileName = $"_Signed_{DateTime.Now:yyyy-MM-dd_hh-mm-ss}.pdf";
+                // Replace affects every ".pdf" occurrence in the path, not only the extension.
+                var newFileName = PdfPath.Replace(".pdf", signedFileName);
+
+                FileUtils.InsertImageToPdf(
+                    PdfPath,
+                    newFileName,
+                    signatureInfos,
+                    _imgToPdfWFactor,
+                    _imgToPdfHFactor
+                );
+
+                var documentType = Path.GetFileName(PdfPath);
+                SqlHelper.SaveSignatureLocations(documentType, pdfSignatureLocationInfo);
+
+                // Backup overwrites any file of the same name in the backup folder.
+                if (!string.IsNullOrEmpty(_backupPath))
+                    File.Copy(newFileName, Path.Combine(_backupPath, Path.GetFileName(newFileName)), true);
+
+                //! clear temp files
+                foreach (var item in signatureInfos)
+                    File.Delete(item.SignatureTempFile);
+
+
+                //! get new data resulted from new signature
+                var penData = signatureForm.GetPenData();
+                if (penData != null)
+                {
+                    var info = signatureForm.GetInformation();
+                    var cap = signatureForm.GetCapability();
+                }
+
+                signatureForm.Dispose();
+                return true;
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message);
+                return false;
+            }
+        }
+
+        public FileInfo MakeUnique(string path)
+        {
+            var dir = Path.GetDirectoryName(path);
+            var fileName = Path.GetFileNameWithoutExtension(path);
+            var fileExt = Path.GetExtension(path);
+            // Tries "name 1", "name 2" and so on until a path that does not exist is found; the
+            // first check uses the path unchanged.
+            for(var i = 1; ; ++i)
+            {
+                if(!File.Exists(path))
+                    return new FileInfo(path);
+                path = Path.Combine(dir, fileName + " " + i + fileExt);
+            }
+        }
+        
+        private void btnPrevious_Click(object sender, EventArgs e)
+        {
+            Debug.Assert(_currentPage != 0);
+            _currentPage--;
+            LoadPagePreview();
+            RemoveCurrentSignatureFields();
+            SetSignatureFieldsForCurrentPage();
+        }
+
+        private void btnNext_Click(object sender, EventArgs e)
+        {
+            Debug.Assert(!(_currentPage == _document.PageCount - 1));
+            _currentPage++;
+            LoadPagePreview();
+            RemoveCurrentSignatureFields();
+            SetSignatureFieldsForCurrentPage();
+        }
+
+        private void PdfPreviewForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            try
+            {
+                _document.Dispose();
+                _reader.Close();
+                File.Delete(_tempFilePath);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message);
+            }
+        }
+
+        private void SettingsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (var form = new SettingsForm())
+            {
+                var result = form.ShowDialog();
+                if (result == DialogResult.OK)
+                    _backupPath = form.BackupPath;
+            }
+            // The stored path is reread after the dialog, replacing whatever the dialog returned.
+            _backupPath = SqlHelper.GetBackupPath();
+        }
+
+        private void SignatureField_Resize(object sender, MouseEventArgs e)
+        {
+            var signatureField = sender as PictureBox;
+            Debug.Assert(signatureField != null, nameof(signatureField) + " != null");
+            var signatureFieldInstance = signatureField.Parent as SignatureField;
+            Debug.Assert(signatureFieldInstance != null, nameof(signatureField) + " != null");
+            // The sender is the resize handle inside the field, so the new size is the handle's
+            // offset plus the mouse position within it.
+            signatureFieldInstance.Width = signatureField.Left + e.X;
+            signatureFieldInstance.Height = signatureField.Top + e.Y;
+        }
+
+        private void SignatureField_MouseUp(object sender, MouseEventArgs e)
+        {
+            _isDragging = false;
+        }
+
+        private void SignatureField_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (!_isDragging)
+                return;
+
+            var signatureField = sender as SignatureField;
+            Debug.Assert(signatureField != null, nameof(signatureField) + " != null");
+
+            //! calculation of off limit property
+            var left = (int)(signatureField.Parent.Width - signatureField.WidthDragLimit) / 2;
+            var top = (int)(signatureField.Parent.Height - signatureField.HeightDragLimit) / 2;
+
+            // A move is rejected per axis, so dragging past one edge still allows sliding along
+            // the other.
+            var offLeft = signatureField.Left + e.X - _dragStartLocation.X < left;
+            var offTop = signatureField.Top + e.Y - _dragStartLocation.Y < top;
+            var offRight = signatureField.Left + e.X - _dragStartLocation.X >
+                           signatureField.WidthDragLimit - signatureField.Width + left;
+            var offBottom = signatureField.Top + e.Y - _dragStartLocation.Y >
+                            signatureField.HeightDragLimit - signatureField.Height + top;
+
+
+
+            if (!offLeft && !offRight)
+                signatureField.Left += e.X - _dragStartLocation.X;
+            if (!offBottom && !offTop)
+                signatureField.Top += e.Y - _dragStartLocation.Y;
+
+            // XCoord and YCoord hold preview-pixel positions that are converted to PDF points when
+            // signing.
+            signatureField.XCoord = signatureField.Left;
+            signatureField.YCoord = signatureField.Top;
+        }
+
+        private void SignatureField_MouseDown(object sender, MouseEventArgs e)
+        {
+            _isDragging = true;
+            // Stores the grab point inside the field so movement is measured relative to where it
+            // was pressed.
+            _dragStartLocation = e.Location;
+        }
+
+        private void btnRemoveSignature_Click(object sender, EventArgs e)
+        {
+            var currentSignatureFields = pbPreview.Controls.OfType<SignatureField>().ToList();
+
+            // Lists are emptied but page keys stay, so later lookups find empty lists.
+            foreach (var listItems in _signatureFields.Values)
+            for (var i = listItems.Count - 1; i >= 0; i--)
+                listItems.RemoveAt(i);
+
+            RemoveCurrentSignatureFields();
+            pnlHeaders.Controls.Clear();
+        }
+
+        /// <summary>
+        /// Position in PDF points with a bottom-left origin; size is still in preview pixels and is
+        /// scaled when stamped. PageNumber is 1-based.
+        /// </summary>
+        internal struct SignatureInfo
+        {
+            public SignatureInfo(float xCoord, float yCoord, int width, int height, string signatureTempFile,
+                int pageNumber)
+            {
+                SignatureTempFile = signatureTempFile;
+                PageNumber = pageNumber;
+                Width = width;
+                Height = height;
+                XCoord = xCoord;
+                YCoord = yCoord;
+            }
+
+            internal string SignatureTempFile { get; }
+            internal int PageNumber { get; }
+            internal float XCoord { get; }
+            internal float YCoord { get; }
+            internal int Width { get; }
+            internal int Height { get; }
+        }
+
+        /// <summary>
+        /// Position and size in preview pixels as saved to the database; PageNumber is the
+        /// zero-based page index.
+        /// </summary>
+        internal struct SignatureLocationInfo
+        {
+            public SignatureLocationInfo(float top, float left, int pageNumber, float width, float height)
+            {
+                Top = top;
+                Left = left;
+                PageNumber = pageNumber;
+                Width = width;
+                Height = height;
+            }
+
+            internal float Top { get; }
+            internal float Left { get; }
+            internal int PageNumber { get; }
+            internal float Width { get; }
+            internal float Height { get; }
+        }
+
+        #region Designer
+
+        /// <summary>
+        ///     Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null) components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        ///     Required method for Designer support - do not modify
+        ///     the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            btnSign = new Button();
+            pbPreview = new PictureBox();
+            btnPrevious = new Button();
+            btnNext = new Button();
+            lblPageIndex = new Label();
+            pnlHeaders = new Panel();
+            btnAddSignature = new Button();
+            menuMain = new MenuStrip();
+            fileToolStripMenuItem = new ToolStripMenuItem();
+            SettingsToolStripMenuItem = new ToolStripMenuItem();
+            btnRemoveSignature = new Button();
+            ((ISupportInitialize)pbPreview).BeginInit();
+            menuMain.SuspendLayout();
+            SuspendLayout();
+
+            // 
+            // btnSign
+            // 
+            btnSign.Location = new Point(921, 341);
+            btnSign.Name = "btnSign";
+            btnSign.Size = new Size(75, 23);
+            btnSign.TabIndex = 0;
+            btnSign.Text = "Sign";
+            btnSign.UseVisualStyleBackColor = true;
+            btnSign.Click += btnSign_Click;
+
+            // 
+            // pbPreview
+            // 
+            pbPreview.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            pbPreview.BackColor = Color.Silver;
+            pbPreview.BackgroundImageLayout = ImageLayout.Center;
+            pbPreview.Location = new Point(214, 38);
+            pbPreview.Name = "pbPreview";
+            pbPreview.Size = new Size(701, 651);
+            pbPreview.SizeMode = PictureBoxSizeMode.Zoom;
+            pbPreview.TabIndex = 1;
+            pbPreview.TabStop = false;
+            pbPreview.DoubleClick += pbPreview_DoubleClick;
+
+            // 
+            // btnPrevious
+            // 
+            btnPrevious.Enabled = false;
+            btnPrevious.Location = new Point(392, 695);
+            btnPrevious.Name = "btnPrevious";
+            btnPrevious.Size = new Size(45, 23);
+            btnPrevious.TabIndex = 4;
+            btnPrevious.Text = "<";
+            btnPrevious.UseVisualStyleBackColor = true;
+            btnPrevious.Click += btnPrevious_Click;
+
+            // 
+            // btnNext
+            // 
+            btnNext.Location = new Point(596, 695);
+            btnNext.Name = "btnNext";
+            btnNext.Size = new Size(45, 23);
+            btnNext.TabIndex = 3;
+            btnNext.Text = ">";
+            btnNext.UseVisualStyleBackColor = true;
+            btnNext.Click += btnNext_Click;
+
+            // 
+            // lblPageIndex
+            // 
+            lblPageIndex.AutoSize = true;
+            lblPageIndex.Location = new Point(502, 700);
+            lblPageIndex.Name = "lblPageIndex";
+            lblPageIndex.Size = new Size(61, 13);
+            lblPageIndex.TabIndex = 5;
+            lblPageIndex.Text = "Page Index";
+
+            // 
+            // pnlHeaders
+            // 
+            pnlHeaders.BorderStyle = BorderStyle.FixedSingle;
+            pnlHeaders.Location = new Point(12, 132);
+            pnlHeaders.Name = "pnlHeaders";
+            pnlHeaders.Size = new Size(196, 557);
+            pnlHeaders.TabIndex = 6;
+
+            // 
+            // btnAddSignature
+            // 
+            btnAddSignature.Location = new Point(12, 38);
+            btnAddSignature.Name = "btnAddSignature";
+            btnAddSignature.Size = new Size(196, 41);
+            btnAddSignature.TabIndex = 0;
+            btnAddSignature.Text = "Add signature";
+            btnAddSignature.UseVisualStyleBackColor = true;
+            btnAddSignature.Click += btnAddSignature_Click;
+
+            // 
+            // menuMain
+            // 
+            menuMain.Items.AddRange(new ToolStripItem[] { fileToolStripMenuItem });
+            menuMain.Location = new Point(0, 0);
+            menuMain.Name = "menuMain";
+            menuMain.Size = new Size(1008, 24);
+            menuMain.TabIndex = 7;
+            menuMain.Text = "menuStrip1";
+
+            // 
+            // fileToolStripMenuItem
+            // 
+            fileToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { SettingsToolStripMenuItem });
+            fileToolStripMenuItem.Name = "fileToolStripMenuItem";
+            fileToolStripMenuItem.Size = new Size(37, 20);
+            fileToolStripMenuItem.Text = "File";
+
+            // 
+            // SettingsToolStripMenuItem
+            // 
+            SettingsToolStripMenuItem.Name = "SettingsToolStripMenuItem";
+            SettingsToolStripMenuItem.Size = new Size(116, 22);
+            SettingsToolStripMenuItem.Text = "Settings";
+            SettingsToolStripMenuItem.Click += SettingsToolStripMenuItem_Click;
+
+            // 
+            // btnRemoveSignature
+            // 
+            btnRemoveSignature.Location = new Point(12, 85);
+            btnRemoveSignature.Name = "btnRemoveSignature";
+            btnRemoveSignature.Size = new Size(196, 41);
+            btnRemoveSignature.TabIndex = 9;
+            btnRemoveSignature.Text = "Remove signatures";
+            btnRemoveSignature.UseVisualStyleBackColor = true;
+            btnRemoveSignature.Click += btnRemoveSignature_Click;
+
+            // 
+            // PdfPreviewForm
+            // 
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
+            ClientSize = new Size(1008, 730);
+            Controls.Add(btnRemoveSignature);
+            Controls.Add(btnAddSignature);
+            Controls.Add(pnlHeaders);
+            Controls.Add(lblPageIndex);
+            Controls.Add(btnPrevious);
+            Controls.Add(btnNext);
+            Controls.Add(pbPreview);
+            Controls.Add(btnSign);
+            Controls.Add(menuMain);
+            DoubleBuffered = true;
+            FormBorderStyle = FormBorderStyle.FixedSingle;
+            MainMenuStrip = menuMain;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            Name = "PdfPreviewForm";
+            StartPosition = FormStartPosition.CenterScreen;
+            FormClosing += PdfPreviewForm_FormClosing;
+            Load += PdfPreviewForm_Load;
+            ((ISupportInitialize)pbPreview).EndInit();
+            menuMain.ResumeLayout(false);
+            menuMain.PerformLayout();
+            ResumeLayout(false);
+            PerformLayout();
+        }
+
+        #endregion
+    }
+}
