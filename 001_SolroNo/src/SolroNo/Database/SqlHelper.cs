@@ -16,7 +16,7 @@ namespace SolroNo.Database {
         /// <summary>
         /// {0} becomes the executable's directory.
         /// </summary>
-        private const string ConnectionString = @"Data Source = {0}\cons.db";
+        private const string ConnectionString = @"Data Source = {0}/cons.db";
 
         /// <summary>
         /// Returns points keyed by page, in read order. The dictionary is empty when the file has
