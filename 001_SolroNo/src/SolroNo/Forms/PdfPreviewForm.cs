@@ -187,8 +187,8 @@ namespace SolroNo.Forms
             var signatureFieldLocation = location != default
                 ? location
                 : new Point(
-                    (pbPreview.Width - ImageSize.Width) / 2,
-                    (pbPreview.Height - ImageSize.Height) / 2
+                    (pbPreview.Width - signatureField.Width) / 2,
+                    (pbPreview.Height - signatureField.Height) / 2
                 );
 
             //! calculation to make field in middlle only for old signature save
@@ -298,6 +298,9 @@ namespace SolroNo.Forms
                 EnableRaisingEvents = false,
                 StartInfo = { FileName = newFileName }
             };
+            // Mono cannot shell-execute a document, so on Unix xdg-open opens it.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                process.StartInfo = new ProcessStartInfo("xdg-open", $"\"{newFileName}\"") { UseShellExecute = false };
             process.Start();
 
             Close();
@@ -307,10 +310,8 @@ namespace SolroNo.Forms
 
         private bool SignWithIxnetecDevice()
         {
-            //! ixnetec device is not register as reg asm so I have to use clsid and read as an activator
-            var devices = (UsbDevices)Activator.CreateInstance(
-                Type.GetTypeFromCLSID(Guid.Parse("2000D7A5-64F7-4826-B56E-85ACC618E4D6"))
-            );
+            //! the pad's devices come from the wgssSTU stand-in, made directly
+            var devices = new UsbDevices();
 
             if (devices.Count == 0)
             {
