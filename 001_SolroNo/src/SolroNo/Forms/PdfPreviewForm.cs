@@ -195,13 +195,13 @@ namespace SolroNo.Forms
             var left = (int)(signatureField.Parent.Width - signatureField.WidthDragLimit) / 2;
             var top = (int)(signatureField.Parent.Height - signatureField.HeightDragLimit) / 2;
 
-            if (signatureFieldLocation.X < 0)
+            if (signatureFieldLocation.X < left)
                 signatureFieldLocation.X = left;
             // The extra -1 keeps the field strictly inside the right limit so it does not sit
             // exactly on the boundary.
             if (signatureFieldLocation.X > pbPreview.Width - left - signatureField.Width)
                 signatureFieldLocation.X = pbPreview.Width - left - signatureField.Width - 1;
-            if (signatureFieldLocation.Y < 0)
+            if (signatureFieldLocation.Y < top)
                 signatureFieldLocation.Y = top;
             if (signatureFieldLocation.Y > pbPreview.Height - top - signatureField.Height)
                 signatureFieldLocation.Y = pbPreview.Height - top - signatureField.Height - 1;
@@ -256,6 +256,9 @@ namespace SolroNo.Forms
 
                 AddSignatureField(locationPosition, i);
             }
+            // AddSignatureField puts every copy on the preview, so show only this page's fields.
+            RemoveCurrentSignatureFields();
+            SetSignatureFieldsForCurrentPage();
         }
 
         private void SignatureHeader_Click(SignatureHeader sender)
