@@ -58,12 +58,20 @@ namespace wgssSTU
             _replay.Stop();
             var line = _samples[_next++];
             var fields = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-            if (fields.Length == 3 && byte.TryParse(fields[0], NumberStyles.None, null, out var sw)
-                && ushort.TryParse(fields[1], NumberStyles.None, null, out var x)
-                && ushort.TryParse(fields[2], NumberStyles.None, null, out var y))
-                onPenData?.Invoke(new PenData(sw, x, y));
-            else
-                onGetReportException?.Invoke(new TabletEventsException($"Pen data line {_next} is not \"sw x y\": {line}"));
+            try
+            {
+                if (fields.Length == 3 && byte.TryParse(fields[0], NumberStyles.None, null, out var sw)
+                    && ushort.TryParse(fields[1], NumberStyles.None, null, out var x)
+                    && ushort.TryParse(fields[2], NumberStyles.None, null, out var y))
+                    onPenData?.Invoke(new PenData(sw, x, y));
+                else
+                    onGetReportException?.Invoke(new TabletEventsException($"Pen data line {_next} is not \"sw x y\": {line}"));
+            }
+            catch (Exception)
+            {
+                // The SDK raises its events through COM, which hands what a handler throws back
+                // to the pad as a failed call; it never reaches the program.
+            }
             if (_replay != null && _next < _samples.Length)
                 _replay.Start();
         }

@@ -1,0 +1,168 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using iTextSharp.text.pdf;
+using SolroNo.Forms;
+using wgssSTU;
+using Xunit;
+
+namespace SolroNo.Tests
+{
+    public class SigningTests
+    {
+        // The pad's screen is 320 x 200 pixels over 9600 x 6000 tablet units; OK, Clear and Cancel
+        // share the bottom strip, a third of its width each.
+        private const string Stroke = "1 1500 1500\n1 3000 3000\n1 4500 1500\n0 4500 1500\n";
+        private const string Ok = "1 1600 5600\n0 1600 5600\n";
+        private const string Clear = "1 4800 5600\n0 4800 5600\n";
+        private const string Cancel = "1 8000 5600\n0 8000 5600\n";
+        private static readonly string TempCopies = $"{Path.GetTempPath()}\\IxnetecSignPdfFiles\\";
+
+        private static void Pen(string samples)
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, samples);
+            Environment.SetEnvironmentVariable("STU_PEN_DATA", file);
+        }
+
+        private static string[] Signed(Window window) => Directory.GetFiles(window.Folder, "contract_Signed_*.pdf");
+        private static string[] Copies() => Directory.GetFiles(Path.GetTempPath()).Where(f => f.StartsWith(TempCopies)).ToArray();
+
+        private static SignatureForm Pad(string samples)
+        {
+            Pen(samples);
+            // IUsbDevice and IPenData are interop types that a test can only pass on as objects.
+            var device = typeof(UsbDevices).GetProperty("Item").GetValue(new UsbDevices(), new object[] { 0 });
+            var pad = (SignatureForm)Activator.CreateInstance(typeof(SignatureForm), device);
+            pad.Show();
+            for (var i = 0; i < samples.Length / 8 && pad.Visible; i++)
+                Window.Pump();
+            return pad;
+        }
+
+        private static ICollection Ink(SignatureForm pad) => Window.Get<ICollection>(pad, "_penData");
+
+        [Fact]
+        public void WithoutAPadSigningSaysSoAndDoesNothing()
+        {
+            Environment.SetEnvironmentVariable("STU_PEN_DATA", null);
+            using (var window = new Window())
+            {
+                window.Click("btnAddSignature");
+                var message = Window.CloseMessageBox();
+                window.Click("btnSign");
+                Assert.Equal("Ixnetec STU device not available", message());
+                Assert.Empty(Signed(window));
+                Assert.True(window.Form.Visible);
+            }
+        }
+
+        [Fact]
+        public void SigningStampsEveryFieldWritesTheSignedFileAndSavesThePlaces()
+        {
+            var backup = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            Window.Query("INSERT INTO Config VALUES ('Backup', @0)", backup);
+            Environment.SetEnvironmentVariable("BROWSER", "true");
+            using (var window = new Window())
+            {
+                window.Click("btnAddSignature");
+                window.Click("btnNext");
+                window.DoubleClick(400, 300);
+                var copies = Copies();
+                Pen(Stroke + Ok);
+                window.Click("btnSign");
+
+                var signed = Signed(window).Single();
+                Assert.Matches(@"contract_Signed_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.pdf$", signed);
+                var reader = new PdfReader(signed);
+                Assert.Equal(new[] { true, true, false }, Enumerable.Range(1, 3).Select(p =>
+                    reader.GetPageN(p).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject) != null));
+                reader.Close();
+                Assert.Equal(new object[] { 0L, 1L },
+                             Window.Query("SELECT PageId FROM Signature WHERE FileName = 'contract.pdf'").Select(r => r[0]));
+                Assert.True(File.Exists(Path.Combine(backup, Path.GetFileName(signed))));
+                Assert.Single(Copies().Except(copies));
+                Assert.True(window.Form.IsDisposed);
+            }
+            Directory.Delete(backup, true);
+        }
+
+        [Fact]
+        public void CancelOrAPadErrorSignsNothing()
+        {
+            using (var window = new Window())
+            {
+                window.Click("btnAddSignature");
+                Pen(Stroke + Cancel);
+                window.Click("btnSign");
+                Assert.Empty(Signed(window));
+
+                Pen(Stroke + "1 100 abc\n" + Ok);
+                var message = Window.CloseMessageBox();
+                window.Click("btnSign");
+                Assert.Equal("Error: Pen data line 5 is not \"sw x y\": 1 100 abc", message());
+                Assert.Empty(Signed(window));
+                Assert.Empty(Window.Query("SELECT * FROM Signature"));
+                Assert.True(window.Form.Visible);
+            }
+        }
+
+        [Fact]
+        public void ClearWipesTheInk()
+        {
+            using (var pad = Pad(Stroke + Clear))
+            {
+                Assert.Empty(Ink(pad));
+                Assert.True(pad.Visible);
+            }
+        }
+
+        [Fact]
+        public void AButtonFiresOnlyWhenThePenGoesUpOnTheButtonItWentDownOn()
+        {
+            using (var pad = Pad("1 1600 5600\n1 8000 5600\n0 8000 5600\n1 8000 5600\n1 1600 5600\n0 1600 5600\n"))
+                Assert.True(pad.Visible);
+        }
+
+        [Fact]
+        public void AClickOnAButtonsPictureActsLikeThePen()
+        {
+            using (var pad = Pad(Stroke))
+            {
+                var size = pad.ClientSize;
+                Window.Call(pad, "OnMouseClick", Window.Mouse(size.Width * 265 / 320, size.Height * 186 / 200));
+                Assert.False(pad.Visible);
+                Assert.Null(Ink(pad));
+            }
+        }
+
+        [Fact]
+        public void OnlyAStrokeStartedInTheSigningAreaInks()
+        {
+            using (var pad = Pad("1 1600 5600\n" + Stroke))
+                Assert.Empty(Ink(pad));
+            using (var pad = Pad(Stroke))
+            {
+                var image = pad.GetImage(new Rectangle(0, 0, 320, 200));
+                Assert.All(new[] { new Point(50, 50), new Point(75, 75), new Point(125, 75) },
+                           p => Assert.True(image.GetPixel(p.X, p.Y).GetBrightness() < 0.5));
+                Assert.Equal(1f, image.GetPixel(200, 150).GetBrightness());
+            }
+        }
+
+        [Fact]
+        public void StartingWithoutAFileEndsAtOnce()
+        {
+            using (var process = Process.Start(new ProcessStartInfo("mono", "SolroNo.exe")
+                   { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory }))
+            {
+                Assert.True(process.WaitForExit(30000));
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+    }
+}
