@@ -26,7 +26,8 @@ namespace PdfiumViewer
         {
             _document = document;
             var sizes = new List<SizeF>();
-            for (var i = 0; i < FPDF_GetPageCount(document); i++)
+            var pageCount = FPDF_GetPageCount(document);
+            for (var i = 0; i < pageCount; i++)
             {
                 FPDF_GetPageSizeByIndex(document, i, out var width, out var height);
                 sizes.Add(new SizeF((float)width, (float)height));
