@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using iTextSharp.text.pdf;
 using SolroNo.Forms;
@@ -89,6 +91,39 @@ namespace SolroNo.Tests
                 Assert.True(window.Form.IsDisposed);
             }
             Directory.Delete(backup, true);
+        }
+
+        [Fact]
+        public void OnlyTheExtensionGivesWayToTheSignedEndingWithTheHourOfADayAndTheStampCoversItsField()
+        {
+            // An afternoon here, so that a 12-hour hour would differ from the day's.
+            var offset = (18 - DateTime.UtcNow.Hour + 24) % 24;
+            offset = offset > 14 ? offset - 24 : offset;
+            Environment.SetEnvironmentVariable("TZ", offset < 0 ? $"Etc/GMT+{-offset}" : $"Etc/GMT-{offset}");
+            TimeZoneInfo.ClearCachedData();
+            Environment.SetEnvironmentVariable("BROWSER", "true");
+            using (var window = new Window(2, Path.Combine("drafts.pdf", "SCAN.PDF")))
+            {
+                var source = File.ReadAllBytes(window.PdfPath);
+                window.DoubleClick(400, 0);
+                Pen(Stroke + Ok);
+                var before = DateTime.Now.AddSeconds(-1);
+                var message = Window.CloseMessageBox();
+                window.Click("btnSign");
+
+                Assert.Null(message());
+                Assert.Equal(source, File.ReadAllBytes(window.PdfPath));
+                var name = Path.GetFileName(Directory.GetFiles(Path.GetDirectoryName(window.PdfPath), "SCAN_Signed_*.pdf").Single());
+                Assert.Matches(@"^SCAN_Signed_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.pdf$", name);
+                Assert.InRange(DateTime.ParseExact(name.Substring(12, 19), "yyyy-MM-dd_HH-mm-ss", null), before, DateTime.Now);
+                var reader = new PdfReader(Path.Combine(Path.GetDirectoryName(window.PdfPath), name));
+                var placement = Regex.Match(Encoding.ASCII.GetString(reader.GetPageContent(1)),
+                                            @"[\d.]+ 0 0 ([\d.]+) [\d.]+ ([\d.]+) cm\s*/\S+ Do");
+                reader.Close();
+                Assert.Equal(792, float.Parse(placement.Groups[1].Value) + float.Parse(placement.Groups[2].Value), 0.05);
+            }
+            Environment.SetEnvironmentVariable("TZ", null);
+            TimeZoneInfo.ClearCachedData();
         }
 
         [Fact]

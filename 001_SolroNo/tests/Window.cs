@@ -27,8 +27,8 @@ namespace SolroNo.Tests
 
         public Window(int pages = 3, string name = "contract.pdf")
         {
-            Directory.CreateDirectory(Folder);
             PdfPath = Path.Combine(Folder, name);
+            Directory.CreateDirectory(Path.GetDirectoryName(PdfPath));
             using (var stream = new FileStream(PdfPath, FileMode.Create))
             {
                 var document = new Document(PageSize.Letter);
@@ -82,7 +82,7 @@ namespace SolroNo.Tests
         }
 
         // Answers the next dialog of that type from a timer, as its user would, while it is modal.
-        public static void WhenShown(string type, Action<Form> answer)
+        public static Timer WhenShown(string type, Action<Form> answer)
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
@@ -94,18 +94,24 @@ namespace SolroNo.Tests
                 answer(form);
             };
             timer.Start();
+            return timer;
         }
 
-        // Closes the next message box and hands back its text once the code that showed it is done.
+        // Closes the next message box and hands back its text (null if none came) once the code
+        // that showed it is done.
         public static Func<string> CloseMessageBox()
         {
             string text = null;
-            WhenShown("MessageBoxForm", box =>
+            var timer = WhenShown("MessageBoxForm", box =>
             {
                 text = Get<string>(box, "msgbox_text");
                 box.Close();
             });
-            return () => text;
+            return () =>
+            {
+                timer.Dispose();
+                return text;
+            };
         }
 
         public static List<object[]> Query(string sql, params object[] values)

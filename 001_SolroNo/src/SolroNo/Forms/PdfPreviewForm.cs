@@ -295,7 +295,7 @@ namespace SolroNo.Forms
 
             // signedFileName is set inside SignWithIxnetecDevice, so it is only valid after a
             // successful sign.
-            var newFileName = PdfPath.Replace(".pdf", signedFileName);
+            var newFileName = Path.ChangeExtension(PdfPath, null) + signedFileName;
             var process = new Process
             {
                 EnableRaisingEvents = false,
@@ -357,9 +357,9 @@ namespace SolroNo.Forms
                         // PDF y grows upward from the page bottom while preview y grows downward,
                         // so the top offset is flipped against page height. For example, on a
                         // 792-point page with YCoord 100 and factor 1.2, height 30 gives 792 - 120
-                        // - 30 = 642.
+                        // - 36 = 636.
                         var pdfY = _document.PageSizes[pageIndex].Height - (location.YCoord * _imgToPdfHFactor) -
-                                   location.Height;
+                                   location.Height * _imgToPdfHFactor;
 
                         //! create multiple temp files for every page
                         var signTempFileName =
@@ -375,11 +375,11 @@ namespace SolroNo.Forms
                     }
                 }
 
-                // Timestamp to the second with 12-hour hours, so two signs in the same second, or
-                // at the same time AM and PM, produce the same name.
-                signedFileName = $"_Signed_{DateTime.Now:yyyy-MM-dd_hh-mm-ss}.pdf";
-                // Replace affects every ".pdf" occurrence in the path, not only the extension.
-                var newFileName = PdfPath.Replace(".pdf", signedFileName);
+                // Timestamp to the second with 24-hour hours, so two signs in the same second
+                // produce the same name.
+                signedFileName = $"_Signed_{DateTime.Now:yyyy-MM-dd_HH-mm-ss}.pdf";
+                // Only the extension, in any case, gives way to the signed ending.
+                var newFileName = Path.ChangeExtension(PdfPath, null) + signedFileName;
 
                 FileUtils.InsertImageToPdf(
                     PdfPath,
