@@ -31,7 +31,8 @@ namespace SolroNo.Tests
             Environment.SetEnvironmentVariable("STU_PEN_DATA", file);
         }
 
-        private static string[] Signed(Window window) => Directory.GetFiles(window.Folder, "contract_Signed_*.pdf");
+        private static string[] Signed(Window window) =>
+            Directory.GetFiles(Path.GetDirectoryName(window.PdfPath), Path.GetFileNameWithoutExtension(window.PdfPath) + "_Signed_*.pdf");
         private static string[] Copies() => Directory.GetFiles(Path.GetTempPath()).Where(f => f.StartsWith(TempCopies)).ToArray();
 
         private static SignatureForm Pad(string samples)
@@ -113,10 +114,11 @@ namespace SolroNo.Tests
 
                 Assert.Null(message());
                 Assert.Equal(source, File.ReadAllBytes(window.PdfPath));
-                var name = Path.GetFileName(Directory.GetFiles(Path.GetDirectoryName(window.PdfPath), "SCAN_Signed_*.pdf").Single());
+                var signed = Signed(window).Single();
+                var name = Path.GetFileName(signed);
                 Assert.Matches(@"^SCAN_Signed_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.pdf$", name);
                 Assert.InRange(DateTime.ParseExact(name.Substring(12, 19), "yyyy-MM-dd_HH-mm-ss", null), before, DateTime.Now);
-                var reader = new PdfReader(Path.Combine(Path.GetDirectoryName(window.PdfPath), name));
+                var reader = new PdfReader(signed);
                 var placement = Regex.Match(Encoding.ASCII.GetString(reader.GetPageContent(1)),
                                             @"[\d.]+ 0 0 ([\d.]+) [\d.]+ ([\d.]+) cm\s*/\S+ Do");
                 reader.Close();
