@@ -57,7 +57,7 @@ namespace RegisterContextShellMenu
                 }
                 if (args[0] == "install" && args.Length > 1)
                 {
-                    RegistryKey root = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Classes");
+                    RegistryKey root = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Classes", true);
 
                     // The shell entry is added under the ProgID that .pdf maps to, so it follows
                     // whichever application is registered as the default for PDFs.
@@ -70,18 +70,18 @@ namespace RegisterContextShellMenu
                     String regShell = string.Format(@"{0}\shell", pdfApplication);
 
                     // CreateSubKey opens the key if it already exists, so running install twice
-                    // leaves a single entry.
-                    RegistryKey shell = root.OpenSubKey(regShell, true).CreateSubKey("Sign with Ixnetec");
+                    // leaves a single entry, and it makes the ProgID's shell key if it has none.
+                    RegistryKey shell = root.CreateSubKey(regShell).CreateSubKey("Sign with Ixnetec");
 
                     RegistryKey command = root.OpenSubKey(
                         string.Format(@"{0}\shell\Sign with Ixnetec", pdfApplication), true).CreateSubKey("Command");
 
                     // Quotes are stripped because the relaunch wraps every argument in quotes; the
-                    // path is then quoted only around "%1".
+                    // exe's path and "%1" are then quoted each on their own.
                     String tempapp = args[1].Replace("\"", "");
-                    // For example, "C:\Tools" gives: C:\Tools\SolroNo.exe "%1", where the
+                    // For example, "C:\My Tools" gives: "C:\My Tools\SolroNo.exe" "%1", where the
                     // shell substitutes the clicked file for %1.
-                    command.SetValue("", tempapp + "\\SolroNo.exe \"%1\"");
+                    command.SetValue("", "\"" + tempapp + "\\SolroNo.exe\" \"%1\"");
 
 
                     Console.ForegroundColor = ConsoleColor.Green;

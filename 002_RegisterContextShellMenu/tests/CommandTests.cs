@@ -46,15 +46,23 @@ namespace RegisterContextShellMenu.Tests
         [Fact]
         public void InstallAddsOneVerbWithTheCommand()
         {
-            Run("install", "/opt/signer");
-            Run("install", "/opt/signer");
+            Run("install", "\"/opt/my signer\"");
+            Run("install", "\"/opt/my signer\"");
 
             var shell = Path.GetDirectoryName(Verb);
             var verbs = Array.ConvertAll(Directory.GetDirectories(shell), Path.GetFileName);
             Array.Sort(verbs);
             Assert.Equal(new[] { "open", "sign with ixnetec" }, verbs);
-            Assert.Contains("/opt/signer\\SolroNo.exe &quot;%1&quot;",
+            Assert.Contains("&quot;/opt/my signer\\SolroNo.exe&quot; &quot;%1&quot;",
                             File.ReadAllText(Path.Combine(Verb, "command", "values.xml")));
+        }
+
+        [Fact]
+        public void InstallMakesTheShellKeyWhenTheProgIdHasNone()
+        {
+            Directory.Delete(Path.Combine(_classes, "reader.document"), true);
+            Run("install", "/opt/signer");
+            Assert.True(File.Exists(Path.Combine(Verb, "command", "values.xml")));
         }
 
         [Fact]
