@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -163,6 +164,14 @@ namespace SolroNo.Tests
         {
             using (var pad = Pad("1 1600 5600\n1 8000 5600\n0 8000 5600\n1 8000 5600\n1 1600 5600\n0 1600 5600\n"))
                 Assert.True(pad.Visible);
+            using (var pad = Pad("1 8000 5600\n"))
+            {
+                // The pen lifts on Cancel, handed to the form itself and not through the pad's events.
+                var up = Activator.CreateInstance(typeof(Tablet).GetNestedType("PenData", BindingFlags.NonPublic),
+                                                  (byte)0, (ushort)8000, (ushort)5600);
+                Window.Call(pad, "OnPenData", up);
+                Assert.False(pad.Visible);
+            }
         }
 
         [Fact]

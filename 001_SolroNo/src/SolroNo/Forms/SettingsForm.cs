@@ -40,13 +40,13 @@ namespace SolroNo.Forms {
         }
 
         private void btnDots_Click(object sender, EventArgs e) {
-            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+            using(FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog()) {
+                // Cancelling the folder picker keeps the current text.
+                if(folderBrowserDialog.ShowDialog() != DialogResult.OK) return;
 
-            // Cancelling the folder picker keeps the current text.
-            if(folderBrowserDialog.ShowDialog() != DialogResult.OK) return;
-
-            string folder = folderBrowserDialog.SelectedPath;
-            this.txtPath.Text = folder;
+                string folder = folderBrowserDialog.SelectedPath;
+                this.txtPath.Text = folder;
+            }
         }
 
         protected override void Dispose(bool disposing) {
