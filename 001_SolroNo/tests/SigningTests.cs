@@ -50,6 +50,16 @@ namespace SolroNo.Tests
 
         private static ICollection Ink(SignatureForm pad) => Window.Get<ICollection>(pad, "_penData");
 
+        // The stamp on a page of the signed file, in points: width, height, x and y.
+        private static float[] Placement(string signed, int page)
+        {
+            var reader = new PdfReader(signed);
+            var placement = Regex.Match(Encoding.ASCII.GetString(reader.GetPageContent(page)),
+                                        @"([\d.]+) 0 0 ([\d.]+) (-?[\d.]+) (-?[\d.]+) cm\s*/\S+ Do");
+            reader.Close();
+            return Enumerable.Range(1, 4).Select(i => float.Parse(placement.Groups[i].Value)).ToArray();
+        }
+
         [Fact]
         public void WithoutAPadSigningSaysSoAndDoesNothing()
         {
@@ -119,14 +129,40 @@ namespace SolroNo.Tests
                 var name = Path.GetFileName(signed);
                 Assert.Matches(@"^SCAN_Signed_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.pdf$", name);
                 Assert.InRange(DateTime.ParseExact(name.Substring(12, 19), "yyyy-MM-dd_HH-mm-ss", null), before, DateTime.Now);
-                var reader = new PdfReader(signed);
-                var placement = Regex.Match(Encoding.ASCII.GetString(reader.GetPageContent(1)),
-                                            @"[\d.]+ 0 0 ([\d.]+) [\d.]+ ([\d.]+) cm\s*/\S+ Do");
-                reader.Close();
-                Assert.Equal(792, float.Parse(placement.Groups[1].Value) + float.Parse(placement.Groups[2].Value), 0.05);
+                var placement = Placement(signed, 1);
+                Assert.Equal(792, placement[1] + placement[3], 0.05);
             }
             Environment.SetEnvironmentVariable("TZ", null);
             TimeZoneInfo.ClearCachedData();
+        }
+
+        [Fact]
+        public void EachStampIsScaledByItsOwnPagesPreview()
+        {
+            Environment.SetEnvironmentVariable("BROWSER", "true");
+            using (var window = new Window(2, "mixed.pdf", iTextSharp.text.PageSize.Letter.Rotate()))
+            {
+                window.DoubleClick(400, 300);
+                window.Click("btnNext");
+                window.DoubleClick(400, 300);
+                var fields = window.Headers.Select(h => h.SignatureField).ToList();
+                Pen(Stroke + Ok);
+                window.Click("btnSign");
+
+                var signed = Signed(window).Single();
+                for (var page = 1; page <= 2; page++)
+                {
+                    // The preview shows the page zoomed to fit and centred.
+                    var size = page == 1 ? new SizeF(612, 792) : new SizeF(792, 612);
+                    var scale = Math.Max(size.Width / window.Preview.Width, size.Height / window.Preview.Height);
+                    var left = (window.Preview.Width - size.Width / scale) / 2;
+                    var top = (window.Preview.Height - size.Height / scale) / 2;
+                    var field = fields[page - 1];
+                    var expected = new[] { field.Width * scale, field.Height * scale, (field.Left - left) * scale,
+                                           size.Height - (field.Top - top + field.Height) * scale };
+                    Assert.All(Placement(signed, page).Zip(expected, (a, e) => a - e), d => Assert.InRange(d, -1.5, 1.5));
+                }
+            }
         }
 
         [Fact]

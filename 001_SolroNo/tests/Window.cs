@@ -25,7 +25,7 @@ namespace SolroNo.Tests
         public readonly string PdfPath;
         public readonly PdfPreviewForm Form;
 
-        public Window(int pages = 3, string name = "contract.pdf")
+        public Window(int pages = 3, string name = "contract.pdf", Rectangle lastPage = null)
         {
             PdfPath = Path.Combine(Folder, name);
             Directory.CreateDirectory(Path.GetDirectoryName(PdfPath));
@@ -36,6 +36,7 @@ namespace SolroNo.Tests
                 document.Open();
                 for (var i = 1; i <= pages; i++)
                 {
+                    document.SetPageSize(i == pages && lastPage != null ? lastPage : PageSize.Letter);
                     document.NewPage();
                     document.Add(new Paragraph($"Page {i}", new Font(Font.HELVETICA, 48)));
                 }

@@ -229,6 +229,12 @@ namespace SolroNo.Tests
             Window.Query("INSERT INTO Signature VALUES ('contract.pdf', 0, 300, 200)");
             using (var window = new Window(3, "other.pdf"))
                 Assert.Empty(window.Headers);
+            Window.Query("INSERT INTO Signature VALUES ('mixed.pdf', 1, 0, 300)");
+            using (var window = new Window(2, "mixed.pdf", iTextSharp.text.PageSize.Letter.Rotate()))
+            {
+                window.Click("btnNext");
+                Assert.Equal(new Point(0, 300), window.Fields.Single().Location);
+            }
         }
 
         [Fact]

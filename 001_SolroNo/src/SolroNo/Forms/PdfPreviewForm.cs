@@ -31,8 +31,6 @@ namespace SolroNo.Forms
         private string _backupPath;
         private int _currentPage;
         private Point _dragStartLocation;
-        private float _imgToPdfHFactor;
-        private float _imgToPdfWFactor;
         private bool _isDragging;
         private Button btnSign;
         private PictureBox pbPreview;
@@ -97,12 +95,6 @@ namespace SolroNo.Forms
             var ratio = Math.Max(ratioX, ratioY);
 
             ImageSize = new Size((int)(img.Width / ratio), (int)(img.Height / ratio));
-
-            // Points per preview pixel; with the example above 612/503 = 1.217. These are
-            // recalculated on every page change and only the current page's values are used at
-            // signing.
-            _imgToPdfWFactor = _document.PageSizes[_currentPage].Width / ImageSize.Width;
-            _imgToPdfHFactor = _document.PageSizes[_currentPage].Height / ImageSize.Height;
 
             btnNext.Enabled = !IsLastPage;
             btnPrevious.Enabled = !IsFirstPage;
@@ -176,12 +168,17 @@ namespace SolroNo.Forms
             if (pageId == -1)
                 pageId = _currentPage;
 
+            // A field keeps to its own page's preview; a page not shown is fitted as LoadPagePreview
+            // fits the page it renders.
+            var pageSize = _document.PageSizes[pageId];
+            var ratio = Math.Max((int)pageSize.Width / (double)pbPreview.ClientSize.Width,
+                                 (int)pageSize.Height / (double)pbPreview.ClientSize.Height);
             var signatureField = new SignatureField(pbPreview)
             {
                 PageId = pageId,
                 Parent = pbPreview,
-                WidthDragLimit = ImageSize.Width,
-                HeightDragLimit = ImageSize.Height
+                WidthDragLimit = pageId == _currentPage ? ImageSize.Width : (int)((int)pageSize.Width / ratio),
+                HeightDragLimit = pageId == _currentPage ? ImageSize.Height : (int)((int)pageSize.Height / ratio)
             };
 
             var signatureFieldLocation = location != default
@@ -272,9 +269,8 @@ namespace SolroNo.Forms
 
         private void SignatureField_Remove(SignatureField sender)
         {
-            // Assumes the removed field belongs to the current page, since only visible fields can
-            // raise this event.
-            var fieldsInCurrentPage = _signatureFields[_currentPage];
+            // The field is taken out of its own page's list.
+            var fieldsInCurrentPage = _signatureFields[sender.PageId];
             fieldsInCurrentPage.Remove(sender);
             pbPreview.Controls.Remove(sender);
 
@@ -322,19 +318,23 @@ namespace SolroNo.Forms
                 return false;
             }
 
+            SignatureForm signatureForm = null;
+            var signatureInfos = new List<SignatureInfo>();
             try
             {
                 var device = devices[0];
 
-                var signatureForm = new SignatureForm(device);
+                signatureForm = new SignatureForm(device);
                 signatureForm.ShowDialog();
 
                 var signatureFile = signatureForm.SignatureFile;
                 // A null file means the user closed the capture dialog without signing.
                 if (signatureFile == null)
+                {
+                    signatureForm.Dispose();
                     return false;
+                }
 
-                var signatureInfos = new List<SignatureInfo>();
                 var pdfSignatureLocationInfo = new List<SignatureLocationInfo>();
 
                 foreach (var item in _signatureFields)
@@ -353,13 +353,17 @@ namespace SolroNo.Forms
 
                         //! create signatures on new places
                         //! decieded to replace sign in every place at page level cause i have multi page control
-                        var pdfX = location.XCoord * _imgToPdfWFactor;
+                        // Points per preview pixel of the field's own page, whose preview size is the
+                        // field's drag limits; a letter page 503 pixels wide gives 612/503 = 1.217.
+                        var imgToPdfWFactor = _document.PageSizes[pageIndex].Width / location.WidthDragLimit;
+                        var imgToPdfHFactor = _document.PageSizes[pageIndex].Height / location.HeightDragLimit;
+                        var pdfX = location.XCoord * imgToPdfWFactor;
                         // PDF y grows upward from the page bottom while preview y grows downward,
                         // so the top offset is flipped against page height. For example, on a
                         // 792-point page with YCoord 100 and factor 1.2, height 30 gives 792 - 120
                         // - 36 = 636.
-                        var pdfY = _document.PageSizes[pageIndex].Height - (location.YCoord * _imgToPdfHFactor) -
-                                   location.Height * _imgToPdfHFactor;
+                        var pdfY = _document.PageSizes[pageIndex].Height - (location.YCoord * imgToPdfHFactor) -
+                                   location.Height * imgToPdfHFactor;
 
                         //! create multiple temp files for every page
                         var signTempFileName =
@@ -370,7 +374,8 @@ namespace SolroNo.Forms
 
                         //! update array as struct
                         signatureInfos.Add(new SignatureInfo(pdfX, pdfY,
-                                                             location.Width, location.Height, signTempFileName,
+                                                             location.Width * imgToPdfWFactor,
+                                                             location.Height * imgToPdfHFactor, signTempFileName,
                                                              pageIndex + 1));
                     }
                 }
@@ -384,9 +389,7 @@ namespace SolroNo.Forms
                 FileUtils.InsertImageToPdf(
                     PdfPath,
                     newFileName,
-                    signatureInfos,
-                    _imgToPdfWFactor,
-                    _imgToPdfHFactor
+                    signatureInfos
                 );
 
                 var documentType = Path.GetFileName(PdfPath);
@@ -414,6 +417,9 @@ namespace SolroNo.Forms
             }
             catch (Exception exception)
             {
+                signatureForm?.Dispose();
+                foreach (var item in signatureInfos)
+                    File.Delete(item.SignatureTempFile);
                 MessageBox.Show(exception.Message);
                 return false;
             }
@@ -551,12 +557,11 @@ namespace SolroNo.Forms
         }
 
         /// <summary>
-        /// Position in PDF points with a bottom-left origin; size is still in preview pixels and is
-        /// scaled when stamped. PageNumber is 1-based.
+        /// Position and size in PDF points, with a bottom-left origin. PageNumber is 1-based.
         /// </summary>
         internal struct SignatureInfo
         {
-            public SignatureInfo(float xCoord, float yCoord, int width, int height, string signatureTempFile,
+            public SignatureInfo(float xCoord, float yCoord, float width, float height, string signatureTempFile,
                 int pageNumber)
             {
                 SignatureTempFile = signatureTempFile;
@@ -571,8 +576,8 @@ namespace SolroNo.Forms
             internal int PageNumber { get; }
             internal float XCoord { get; }
             internal float YCoord { get; }
-            internal int Width { get; }
-            internal int Height { get; }
+            internal float Width { get; }
+            internal float Height { get; }
         }
 
         /// <summary>

@@ -18,15 +18,13 @@ namespace SolroNo.Utils
         }
 
         /// <summary>
-        /// Scale factors convert preview pixels to PDF points; coordinates in signatureInfos are
-        /// expected already in PDF points with a bottom-left origin.
+        /// Places and sizes in signatureInfos are expected in PDF points, with a bottom-left
+        /// origin.
         /// </summary>
         public static void InsertImageToPdf(
             string sourceFileName,
             string newFileName,
-            List<PdfPreviewForm.SignatureInfo> signatureInfos,
-            float imgToPdfWFactor,
-            float imgToPdfHFactor
+            List<PdfPreviewForm.SignatureInfo> signatureInfos
         )
         {
             using (Stream sourceStream = new FileStream(sourceFileName, FileMode.Open))
@@ -40,14 +38,13 @@ namespace SolroNo.Utils
                     {
                         // PageNumber is 1-based here, as iTextSharp pages start at 1.
                         var pdfContentByte = pdfStamper.GetOverContent(signatureInfo.PageNumber);
-                        Stream imgStream = new FileStream(signatureInfo.SignatureTempFile, FileMode.Open);
-                        var image = Image.GetInstance(imgStream);
-                        image.ScaleAbsolute(signatureInfo.Width * imgToPdfWFactor,
-                                            signatureInfo.Height * imgToPdfHFactor);
-                        image.SetAbsolutePosition(signatureInfo.XCoord, signatureInfo.YCoord);
-                        pdfContentByte.AddImage(image);
-
-                        imgStream.Close();
+                        using (Stream imgStream = new FileStream(signatureInfo.SignatureTempFile, FileMode.Open))
+                        {
+                            var image = Image.GetInstance(imgStream);
+                            image.ScaleAbsolute(signatureInfo.Width, signatureInfo.Height);
+                            image.SetAbsolutePosition(signatureInfo.XCoord, signatureInfo.YCoord);
+                            pdfContentByte.AddImage(image);
+                        }
                     }
 
                     // Closing the stamper writes the stamped output to newStream; skipping it
