@@ -64,7 +64,6 @@ namespace SolroNo.Forms
         }
 
         private string PdfPath { get; }
-        private Size ImageSize { get; set; }
         /// <summary>
         /// Page index is zero-based, so the last page is PageCount - 1.
         /// </summary>
@@ -88,13 +87,6 @@ namespace SolroNo.Forms
             //! set preview photo
             pbPreview.Image = img;
             lblPageIndex.Text = $"{_currentPage + 1} of {_document.PageCount}";
-
-            //! calculate size of picture in its picturebox
-            var ratioX = (double)img.Width / pbPreview.ClientSize.Width;
-            var ratioY = (double)img.Height / pbPreview.ClientSize.Height;
-            var ratio = Math.Max(ratioX, ratioY);
-
-            ImageSize = new Size((int)(img.Width / ratio), (int)(img.Height / ratio));
 
             btnNext.Enabled = !IsLastPage;
             btnPrevious.Enabled = !IsFirstPage;
@@ -168,17 +160,18 @@ namespace SolroNo.Forms
             if (pageId == -1)
                 pageId = _currentPage;
 
-            // A field keeps to its own page's preview; a page not shown is fitted as LoadPagePreview
-            // fits the page it renders.
-            var pageSize = _document.PageSizes[pageId];
-            var ratio = Math.Max((int)pageSize.Width / (double)pbPreview.ClientSize.Width,
-                                 (int)pageSize.Height / (double)pbPreview.ClientSize.Height);
+            //! calculate size of its page's picture in the picturebox, shown or not: LoadPagePreview
+            //! renders a page at its size in points, in whole pixels, and the preview zooms it to fit
+            var imageWidth = (int)_document.PageSizes[pageId].Width;
+            var imageHeight = (int)_document.PageSizes[pageId].Height;
+            var ratio = Math.Max((double)imageWidth / pbPreview.ClientSize.Width,
+                                 (double)imageHeight / pbPreview.ClientSize.Height);
             var signatureField = new SignatureField(pbPreview)
             {
                 PageId = pageId,
                 Parent = pbPreview,
-                WidthDragLimit = pageId == _currentPage ? ImageSize.Width : (int)((int)pageSize.Width / ratio),
-                HeightDragLimit = pageId == _currentPage ? ImageSize.Height : (int)((int)pageSize.Height / ratio)
+                WidthDragLimit = (int)(imageWidth / ratio),
+                HeightDragLimit = (int)(imageHeight / ratio)
             };
 
             var signatureFieldLocation = location != default
@@ -330,10 +323,7 @@ namespace SolroNo.Forms
                 var signatureFile = signatureForm.SignatureFile;
                 // A null file means the user closed the capture dialog without signing.
                 if (signatureFile == null)
-                {
-                    signatureForm.Dispose();
                     return false;
-                }
 
                 var pdfSignatureLocationInfo = new List<SignatureLocationInfo>();
 
@@ -399,11 +389,6 @@ namespace SolroNo.Forms
                 if (!string.IsNullOrEmpty(_backupPath))
                     File.Copy(newFileName, Path.Combine(_backupPath, Path.GetFileName(newFileName)), true);
 
-                //! clear temp files
-                foreach (var item in signatureInfos)
-                    File.Delete(item.SignatureTempFile);
-
-
                 //! get new data resulted from new signature
                 var penData = signatureForm.GetPenData();
                 if (penData != null)
@@ -412,16 +397,19 @@ namespace SolroNo.Forms
                     var cap = signatureForm.GetCapability();
                 }
 
-                signatureForm.Dispose();
                 return true;
             }
             catch (Exception exception)
             {
-                signatureForm?.Dispose();
-                foreach (var item in signatureInfos)
-                    File.Delete(item.SignatureTempFile);
                 MessageBox.Show(exception.Message);
                 return false;
+            }
+            finally
+            {
+                signatureForm?.Dispose();
+                //! clear temp files
+                foreach (var item in signatureInfos)
+                    File.Delete(item.SignatureTempFile);
             }
         }
 
