@@ -32,9 +32,9 @@ namespace SolroNo.Forms {
             this.Name = "SignatureForm";
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "Signature";
-            this.FormClosed += new FormClosedEventHandler(this.Form2_FormClosed);
-            this.Paint += new PaintEventHandler(this.Form2_Paint);
-            this.MouseClick += Form2_MouseClick;
+            this.FormClosed += new FormClosedEventHandler(this.SignatureForm_FormClosed);
+            this.Paint += new PaintEventHandler(this.SignatureForm_Paint);
+            this.MouseClick += SignatureForm_MouseClick;
             this.ResumeLayout(false);
         }
 
