@@ -22,7 +22,7 @@ namespace SolroNo.Database {
         /// Returns points keyed by page, in read order. The dictionary is empty when the file has
         /// no rows.
         /// </summary>
-        public static Dictionary<int, List<Point>> GetSignatureLocationsByDocumentTypeId(string fileName) {
+        public static Dictionary<int, List<Point>> GetSignatureLocationsByFileName(string fileName) {
             var args = new Dictionary<string, object>() {
                 {"@fileName", fileName}
             };
@@ -37,8 +37,7 @@ namespace SolroNo.Database {
                     if(!ret.Keys.Contains(key)) {
                         ret.Add(key, new List<Point>());
                     }
-                    List<Point> lst = ret[key];
-                    lst.Add(new Point(coordX, coordY));
+                    ret[key].Add(new Point(coordX, coordY));
                 }
             }
             return ret;
@@ -98,35 +97,34 @@ namespace SolroNo.Database {
         }
 
         private static string GetConnectionString() {
-            var connetionString = string.Format(ConnectionString, Path.GetDirectoryName(Application.ExecutablePath));
-            return connetionString;
+            return string.Format(ConnectionString, Path.GetDirectoryName(Application.ExecutablePath));
         }
 
         private static void ExecuteNonQuery(string query, Dictionary<string, object> args = null) {
-            using(var dbConnetion = new SQLiteConnection(GetConnectionString())) {
-                dbConnetion.Open();
+            using(var dbConnection = new SQLiteConnection(GetConnectionString())) {
+                dbConnection.Open();
 
                 // SQLite enforces foreign keys per connection, so this runs on each new
                 // connection. Only the write path does it.
-                using(SQLiteCommand foreignKeyCommand = new SQLiteCommand("PRAGMA foreign_keys=on;", dbConnetion)) {
+                using(SQLiteCommand foreignKeyCommand = new SQLiteCommand("PRAGMA foreign_keys=on;", dbConnection)) {
                     foreignKeyCommand.ExecuteNonQuery();
                 }
 
-                using(SQLiteCommand command = new SQLiteCommand(query, dbConnetion)) {
+                using(SQLiteCommand command = new SQLiteCommand(query, dbConnection)) {
                     if(args != null)
                         foreach(KeyValuePair<string, object> arg in args) {
                             command.Parameters.AddWithValue(arg.Key, arg.Value);
                         }
                     command.ExecuteNonQuery();
                 }
-                dbConnetion.Close();
+                dbConnection.Close();
             }
         }
 
         private static DataTable ExecuteReader(string query, Dictionary<string, object> args = null) {
             var data = new DataTable();
-            using(var dbConnetion = new SQLiteConnection(GetConnectionString())) {
-                using(SQLiteCommand command = new SQLiteCommand(query, dbConnetion)) {
+            using(var dbConnection = new SQLiteConnection(GetConnectionString())) {
+                using(SQLiteCommand command = new SQLiteCommand(query, dbConnection)) {
                     if(args != null) {
                         foreach(KeyValuePair<string, object> arg in args) {
                             command.Parameters.AddWithValue(arg.Key, arg.Value);

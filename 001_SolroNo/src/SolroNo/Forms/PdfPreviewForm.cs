@@ -122,7 +122,7 @@ namespace SolroNo.Forms
 
             //? draw old signatures from db
             var fileName = Path.GetFileName(PdfPath);
-            var signatureLocationsForFile = SqlHelper.GetSignatureLocationsByDocumentTypeId(fileName);
+            var signatureLocationsForFile = SqlHelper.GetSignatureLocationsByFileName(fileName);
 
             foreach (var listItem in signatureLocationsForFile)
                 foreach (var point in listItem.Value)
@@ -382,8 +382,8 @@ namespace SolroNo.Forms
                     signatureInfos
                 );
 
-                var documentType = Path.GetFileName(PdfPath);
-                SqlHelper.SaveSignatureLocations(documentType, pdfSignatureLocationInfo);
+                var fileName = Path.GetFileName(PdfPath);
+                SqlHelper.SaveSignatureLocations(fileName, pdfSignatureLocationInfo);
 
                 // Backup overwrites any file of the same name in the backup folder.
                 if (!string.IsNullOrEmpty(_backupPath))
