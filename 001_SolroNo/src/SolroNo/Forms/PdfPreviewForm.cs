@@ -98,8 +98,7 @@ namespace SolroNo.Forms
             if (!_signatureFields.Keys.Contains(_currentPage))
                 return;
 
-            var signatureFields = _signatureFields[_currentPage];
-            foreach (var signatureField in signatureFields)
+            foreach (var signatureField in _signatureFields[_currentPage])
             {
                 pbPreview.Controls.Add(signatureField);
                 signatureField.BringToFront();
@@ -126,10 +125,7 @@ namespace SolroNo.Forms
 
             foreach (var listItem in signatureLocationsForFile)
                 foreach (var point in listItem.Value)
-                {
-                    var pageNumber = listItem.Key;
-                    AddSignatureField(point, pageNumber);
-                }
+                    AddSignatureField(point, listItem.Key);
 
             // Fields loaded from the database are added to the picture box regardless of page, so
             // clear them and show only the current page's.
@@ -218,12 +214,12 @@ namespace SolroNo.Forms
                 _signatureFields.Add(pageId, new List<SignatureField>());
 
             //? add signature field to populate above
-            var fieldsInCurrentPage = _signatureFields[pageId];
-            fieldsInCurrentPage.Add(signatureField);
+            var fieldsInPage = _signatureFields[pageId];
+            fieldsInPage.Add(signatureField);
 
             var signatureHeader = new SignatureHeader(signatureField)
             {
-                Id = $"Page {pageId + 1} : {fieldsInCurrentPage.Count}",
+                Id = $"Page {pageId + 1} : {fieldsInPage.Count}",
                 Location = new Point(0, pnlHeaders.Controls.Count * 45 + 5),
                 MouseClickEvent = SignatureHeader_Click
             };
@@ -233,9 +229,7 @@ namespace SolroNo.Forms
 
         private void SignatureField_SetOnAllPages(SignatureField sender)
         {
-            var locationLeft = sender.Left;
-            var locationTop = sender.Top;
-            var locationPosition = new Point(locationLeft, locationTop);
+            var locationPosition = new Point(sender.Left, sender.Top);
 
             // Copies the field to every other page at the same preview position; the current page
             // already holds the original.
@@ -263,8 +257,7 @@ namespace SolroNo.Forms
         private void SignatureField_Remove(SignatureField sender)
         {
             // The field is taken out of its own page's list.
-            var fieldsInCurrentPage = _signatureFields[sender.PageId];
-            fieldsInCurrentPage.Remove(sender);
+            _signatureFields[sender.PageId].Remove(sender);
             pbPreview.Controls.Remove(sender);
 
             var header = pnlHeaders.Controls.Cast<SignatureHeader>().FirstOrDefault(h => h.SignatureField == sender);
@@ -278,8 +271,7 @@ namespace SolroNo.Forms
 
         private void btnSign_Click(object sender, EventArgs e)
         {
-            var signResult = SignWithIxnetecDevice();
-            if (!signResult)
+            if (!SignWithIxnetecDevice())
                 return;
 
             // signedFileName is set inside SignWithIxnetecDevice, so it is only valid after a
@@ -430,7 +422,7 @@ namespace SolroNo.Forms
         
         private void btnPrevious_Click(object sender, EventArgs e)
         {
-            Debug.Assert(_currentPage != 0);
+            Debug.Assert(!IsFirstPage);
             _currentPage--;
             LoadPagePreview();
             RemoveCurrentSignatureFields();
@@ -439,7 +431,7 @@ namespace SolroNo.Forms
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            Debug.Assert(!(_currentPage == _document.PageCount - 1));
+            Debug.Assert(!IsLastPage);
             _currentPage++;
             LoadPagePreview();
             RemoveCurrentSignatureFields();
@@ -464,8 +456,7 @@ namespace SolroNo.Forms
         {
             using (var form = new SettingsForm())
             {
-                var result = form.ShowDialog();
-                if (result == DialogResult.OK)
+                if (form.ShowDialog() == DialogResult.OK)
                     _backupPath = form.BackupPath;
             }
             // The stored path is reread after the dialog, replacing whatever the dialog returned.
@@ -474,14 +465,14 @@ namespace SolroNo.Forms
 
         private void SignatureField_Resize(object sender, MouseEventArgs e)
         {
-            var signatureField = sender as PictureBox;
+            var grip = sender as PictureBox;
+            Debug.Assert(grip != null, nameof(grip) + " != null");
+            var signatureField = grip.Parent as SignatureField;
             Debug.Assert(signatureField != null, nameof(signatureField) + " != null");
-            var signatureFieldInstance = signatureField.Parent as SignatureField;
-            Debug.Assert(signatureFieldInstance != null, nameof(signatureField) + " != null");
             // The sender is the resize handle inside the field, so the new size is the handle's
             // offset plus the mouse position within it.
-            signatureFieldInstance.Width = signatureField.Left + e.X;
-            signatureFieldInstance.Height = signatureField.Top + e.Y;
+            signatureField.Width = grip.Left + e.X;
+            signatureField.Height = grip.Top + e.Y;
         }
 
         private void SignatureField_MouseUp(object sender, MouseEventArgs e)
@@ -533,8 +524,6 @@ namespace SolroNo.Forms
 
         private void btnRemoveSignature_Click(object sender, EventArgs e)
         {
-            var currentSignatureFields = pbPreview.Controls.OfType<SignatureField>().ToList();
-
             // Lists are emptied but page keys stay, so later lookups find empty lists.
             foreach (var listItems in _signatureFields.Values)
             for (var i = listItems.Count - 1; i >= 0; i--)
