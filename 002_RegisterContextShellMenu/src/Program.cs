@@ -78,10 +78,10 @@ namespace RegisterContextShellMenu
 
                     // Quotes are stripped because the relaunch wraps every argument in quotes; the
                     // exe's path and "%1" are then quoted each on their own.
-                    String tempapp = args[1].Replace("\"", "");
+                    String applicationPath = args[1].Replace("\"", "");
                     // For example, "C:\My Tools" gives: "C:\My Tools\SolroNo.exe" "%1", where the
                     // shell substitutes the clicked file for %1.
-                    command.SetValue("", "\"" + tempapp + "\\SolroNo.exe\" \"%1\"");
+                    command.SetValue("", "\"" + applicationPath + "\\SolroNo.exe\" \"%1\"");
 
 
                     Console.ForegroundColor = ConsoleColor.Green;
