@@ -53,7 +53,7 @@ namespace SolroNo.Database {
             foreach(PdfPreviewForm.SignatureLocationInfo loc in signatureLocations) {
                 var args = new Dictionary<string, object>() { 
                     { "@fileName", fileName },
-                    { "@pageId", loc.PageNumber },
+                    { "@pageId", loc.PageIndex },
                     { "@coordX", loc.Left },
                     { "@coordY", loc.Top },
                 };

@@ -558,23 +558,23 @@ namespace SolroNo.Forms
         }
 
         /// <summary>
-        /// Position and size in preview pixels as saved to the database; PageNumber is the
-        /// zero-based page index.
+        /// Position and size in preview pixels as saved to the database, with the zero-based page
+        /// index.
         /// </summary>
         internal struct SignatureLocationInfo
         {
-            public SignatureLocationInfo(float top, float left, int pageNumber, float width, float height)
+            public SignatureLocationInfo(float top, float left, int pageIndex, float width, float height)
             {
                 Top = top;
                 Left = left;
-                PageNumber = pageNumber;
+                PageIndex = pageIndex;
                 Width = width;
                 Height = height;
             }
 
             internal float Top { get; }
             internal float Left { get; }
-            internal int PageNumber { get; }
+            internal int PageIndex { get; }
             internal float Width { get; }
             internal float Height { get; }
         }
