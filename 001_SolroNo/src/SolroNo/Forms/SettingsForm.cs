@@ -44,8 +44,7 @@ namespace SolroNo.Forms {
                 // Cancelling the folder picker keeps the current text.
                 if(folderBrowserDialog.ShowDialog() != DialogResult.OK) return;
 
-                string folder = folderBrowserDialog.SelectedPath;
-                this.txtPath.Text = folder;
+                this.txtPath.Text = folderBrowserDialog.SelectedPath;
             }
         }
 
